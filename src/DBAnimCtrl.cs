@@ -1,0 +1,50 @@
+using DragonBones;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class DBAnimCtrl : Singleton<DBAnimCtrl> {
+    public UnityArmatureComponent uac;
+    public bool IsInActive;
+
+    void Start () {
+        uac.gameObject.SetActive(false);
+
+    }
+
+    public void StartBuffer() {
+        //竖屏扫描：设置98动画旋转为 90度
+        if (SceneManager.GetActiveScene().name == "ARScan") {
+            if (videoPlayer.Instance.InFullScan) {
+                uac.transform.localRotation = Quaternion.Euler(0f, 0f, 90f);
+            }
+            else {
+                uac.transform.localRotation = Quaternion.identity;
+            }
+        }
+
+        IsInActive = true;
+		// Plays "in" once, then after one second switches to looping "loading", which assumes "in"
+		// lasts about one second.
+		uac.animation.Play("in", 1);
+        uac.gameObject.SetActive(true);
+        Timer_FacEvent out_Call = () =>
+        {
+			uac.animation.Play("loading", 0);
+		};
+        // If EndBuffer runs within that second, this callback can still start "loading" after
+        // "out" begins.
+        TimerMgr.Instance.WaitTime(1, out_Call);
+    }
+
+    public void EndBuffer() {
+        IsInActive = false;
+        //播放 out 动画
+		uac.animation.Play("out", 1);
+        //1秒后关闭时钟
+        Timer_FacEvent out_Call = () => {
+            uac.gameObject.SetActive(false);
+        };
+        // Deactivation waits one second so the "out" animation can finish.
+        TimerMgr.Instance.WaitTime(1, out_Call);
+    }
+}

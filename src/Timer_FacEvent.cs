@@ -1,0 +1,4 @@
+/// <summary>
+/// Parameterless callback used for timer events.
+/// </summary>
+public delegate void Timer_FacEvent();
