@@ -32,6 +32,12 @@ public class Hinting : Singleton<Hinting>
 
     }
 	
+    // Only reached on a first run: otherwise Awake has destroyed the overlay.
+    void Start()
+    {
+        StartHinting();
+    }
+
     public void StartHinting()
     {
         img.enabled = true;

@@ -59,6 +59,18 @@ namespace Vuforia
                 component.enabled = true;
 
             Debug.Log("Trackable " + mTrackableBehaviour.TrackableName + " found");
+
+            // On mobile data the video waits until the user agrees to play without wifi.
+            if (Application.internetReachability == NetworkReachability.ReachableViaCarrierDataNetwork &&
+                !Singleton<NetMgr>.Instance.userPlayVideoWithoutWifi)
+            {
+                Singleton<videoPlayer>.Instance.GetTrackerNoWifi(mTrackableBehaviour.TrackableName);
+                Singleton<NetMgr>.Instance.DisplayHint(Singleton<videoPlayer>.Instance.UICanvas, 2);
+            }
+            else
+            {
+                Singleton<videoPlayer>.Instance.GetTracker(mTrackableBehaviour.TrackableName);
+            }
         }
 
         /// <summary>
@@ -83,6 +95,7 @@ namespace Vuforia
                 component.enabled = false;
 
             Debug.Log("Trackable " + mTrackableBehaviour.TrackableName + " lost");
+            Singleton<videoPlayer>.Instance.LostTracker();
         }
     }
 }
