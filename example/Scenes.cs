@@ -178,7 +178,7 @@ public static class Scenes
         player.c_time = Add<Text>("CTime", video);
         player.a_Time = Add<Text>("ATime", video);
         player.OverPlane = Make("OverPlane", video);
-        Btn("ReplayBtn", player.OverPlane.transform, player.CloseOverPlan);
+        Btn("CloseBtn", player.OverPlane.transform, player.CloseOverPlan);
 
         player.UICanvas = Add<Canvas>("UICanvas", null);
         NetMgr net = holder.GetComponent<NetMgr>();
