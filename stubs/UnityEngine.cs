@@ -146,7 +146,7 @@ namespace UnityEngine
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<Object> destroyQueue = new List<Object>();
         static List<Component> building;
-        static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
         public static IEnumerable<GameObject> Live() { return objects.Where(g => g.activeInHierarchy).ToList(); }
 
@@ -178,7 +178,7 @@ namespace UnityEngine
         /// </summary>
         internal static void Call(Component script, string method)
         {
-            string key = script.GetType().FullName + "." + method;
+            var key = (script.GetType(), method);
             if (!methods.TryGetValue(key, out MethodInfo info))
                 methods[key] = info = script.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, Type.EmptyTypes);
             try { info?.Invoke(script, null); }

@@ -13,6 +13,11 @@ public class JobTests
     const string Left = "touch 900 900 100 900", Right = "touch 100 900 900 900";
     static readonly Color Grey = new Color(0.5f, 0.5f, 0.5f);
 
+    static string[] ShownDayBgs()
+    {
+        return Enumerable.Range(1, 7).Select(i => "Bg" + i).Where(b => Game.Find(b)).ToArray();
+    }
+
     static Text Cell(string day, int child)
     {
         return Game.Find(day).transform.GetChild(child).GetComponent<Text>();
@@ -39,7 +44,7 @@ public class JobTests
         string[] week = { "Mon", "Tue", "Wed", "Thu", "Fri", "Sat", "Sun" };
         Assert.Equal(new[] { "20", "21", "22", "23", "24", "25", "26" }, week.Select(Game.Text));
         Assert.Equal(new[] { false, false, true, true, true, true, true }, week.Select(d => Game.Colour(d).Equals(Grey)));
-        Assert.Equal(new[] { "Bg2" }, Enumerable.Range(1, 7).Select(i => "Bg" + i).Where(b => Game.Find(b)));
+        Assert.Equal(new[] { "Bg2" }, ShownDayBgs());
     }
 
     [Fact]
@@ -96,7 +101,8 @@ public class JobTests
     {
         Game.Start();
         Game.Run(Right, Right, "click TodayBtn");
-        Assert.Equal(("MAR.21 2017", "82", "Bg2"), (Game.Text("Date"), Game.Sprite("Pic0"), Enumerable.Range(1, 7).Select(i => "Bg" + i).Single(b => Game.Find(b))));
+        Assert.Equal(("MAR.21 2017", "82"), (Game.Text("Date"), Game.Sprite("Pic0")));
+        Assert.Equal(new[] { "Bg2" }, ShownDayBgs());
         Game.Run(Left);
         Assert.Equal("MAR.21 2017", Game.Text("Date"));
     }
