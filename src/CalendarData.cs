@@ -14,8 +14,8 @@ public class CalendarData:Singleton<CalendarData>
     [HideInInspector]
     public Dictionary<string, int> calenderDic = new Dictionary<string, int>();
     /// <summary>
-    /// Reverse of calenderDic, from days left to the date key. Both maps must hold the same 102
-    /// entries.
+    /// Reverse of calenderDic, from days left to the date key, with 9 to 11 Jun (0 to -2) added for
+    /// the last week strip.
     /// </summary>
     [HideInInspector]
     public Dictionary<int, string> leftDaysDic = new Dictionary<int, string>();
@@ -137,6 +137,10 @@ public class CalendarData:Singleton<CalendarData>
             day++;
         }
 
+        // 9 to 11 Jun count 0 to -2 so the week strip for 8 Jun, a Thursday, has its Friday to Sunday.
+        leftDaysDic.Add(0, 2017 + "_" + 6 + "_" + 9 + "_" + 5);
+        leftDaysDic.Add(-1, 2017 + "_" + 6 + "_" + 10 + "_" + 6);
+        leftDaysDic.Add(-2, 2017 + "_" + 6 + "_" + 11 + "_" + 7);
 
 
     }

@@ -29,10 +29,10 @@ public class DBAnimCtrl : Singleton<DBAnimCtrl> {
         uac.gameObject.SetActive(true);
         Timer_FacEvent out_Call = () =>
         {
+            // Not once EndBuffer has begun "out".
+            if (IsInActive)
 			uac.animation.Play("loading", 0);
 		};
-        // If EndBuffer runs within that second, this callback can still start "loading" after
-        // "out" begins.
         TimerMgr.Instance.WaitTime(1, out_Call);
     }
 
@@ -42,9 +42,11 @@ public class DBAnimCtrl : Singleton<DBAnimCtrl> {
 		uac.animation.Play("out", 1);
         //1秒后关闭时钟
         Timer_FacEvent out_Call = () => {
+            if (!IsInActive)
             uac.gameObject.SetActive(false);
         };
-        // Deactivation waits one second so the "out" animation can finish.
+        // Deactivation waits one second so the "out" animation can finish, unless StartBuffer runs
+        // again first.
         TimerMgr.Instance.WaitTime(1, out_Call);
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using RenderHeads.Media.AVProVideo;
@@ -24,6 +25,21 @@ static class Game
         Host.Start(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/media"));
         if (toCalendar) Host.Run("wait 3");
         return PlayerPrefs.path;
+    }
+
+    /// <summary>
+    /// The start in its own process with the device on another day: what it prints for the lines.
+    /// </summary>
+    public static string StartOn(string day, params string[] lines)
+    {
+        var start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
+        start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "example.dll"));
+        start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/media"));
+        start.Environment["FAKETIME"] = "@" + day;
+        using Process process = Process.Start(start);
+        process.StandardInput.Write(string.Join("\n", lines) + "\nquit\n");
+        process.StandardInput.Close();
+        return process.StandardOutput.ReadToEnd();
     }
 
     public static void Run(params string[] lines)

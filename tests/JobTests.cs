@@ -45,6 +45,10 @@ public class JobTests
         Assert.Equal(new[] { "20", "21", "22", "23", "24", "25", "26" }, week.Select(Game.Text));
         Assert.Equal(new[] { false, false, true, true, true, true, true }, week.Select(d => Game.Colour(d).Equals(Grey)));
         Assert.Equal(new[] { "Bg2" }, ShownDayBgs());
+        // 5 Jun, a Monday with 4 days left: the week runs on past 8 Jun, the last day.
+        string june = Game.StartOn("2017-06-05 09:00:00", "wait 3", "show");
+        Assert.Contains("Date \"JUN.5 2017\"", june);
+        Assert.Contains("Sun \"11\" RGBA(0.5, 0.5, 0.5, 1)", june);
     }
 
     [Fact]

@@ -12,7 +12,7 @@ public class RuleTests
     {
         Game.Start();
         CalendarData data = CalendarData.Instance;
-        Assert.Equal((102, 102), (data.calenderDic.Count, data.leftDaysDic.Count));
+        Assert.Equal((102, 105), (data.calenderDic.Count, data.leftDaysDic.Count));
         Assert.Equal(80, data.GetLeftDay());
         string[] days = { "2017_2_27_1", "2017_2_28_2", "2017_3_1_3", "2017_3_31_5", "2017_4_1_6", "2017_4_30_7", "2017_5_1_1", "2017_5_31_3", "2017_6_1_4", "2017_6_8_4" };
         Assert.Equal(new[] { 102, 101, 100, 70, 69, 40, 39, 9, 8, 1 }, days.Select(d => data.GetLeftDay(d)));
