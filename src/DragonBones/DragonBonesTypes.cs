@@ -59,7 +59,7 @@ namespace DragonBones
     /// <summary>
     /// Anything driven by a WorldClock, which advances it by the time passed.
     /// </summary>
-    public interface IAnimateble
+    public interface IAnimatable
     {
         void AdvanceTime(float passedTime);
 
