@@ -47,7 +47,7 @@ public class DataListCtrl : Singleton<DataListCtrl> {
         if (mGLG.transform.childCount == 0) {
             //scroww有子对象，那么就默认已经实例化
             for (int i = 100 ; i > 0 ; i--) {
-                GameObject newCell = Instantiate(cell) as GameObject;
+                GameObject newCell = Instantiate(cell);
                 newCell.transform.SetParent(mGLG.transform);
                 newCell.transform.localScale = Vector3.one;
                 newCell.transform.localPosition = Vector3.zero;
@@ -76,8 +76,6 @@ public class DataListCtrl : Singleton<DataListCtrl> {
         // Example: a 1080 px wide screen with widthAmend 0.8 and gridAspect 2 gives 864 by 432.
         gridWidth = width * widthAmend;
         gridHeight = gridWidth / gridAspect;
-
-        int a = mGLG.constraintCount;
     }
 
     //范围约定好了就用固定值

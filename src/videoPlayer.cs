@@ -13,7 +13,6 @@ public class videoPlayer : Singleton<videoPlayer> {
 
 	[Header("Canvas")]
 	public Canvas VideoCanvas;
-	[Header("Canvas")]
 	public Canvas UICanvas;
 
 	public Button fullScanBtn;
