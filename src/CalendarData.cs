@@ -126,7 +126,7 @@ public class CalendarData:Singleton<CalendarData>
             }
 
 
-            DateTime date = new DateTime(2017, month, day);
+            DateTime date = new DateTime(year, month, day);
 
 
 
@@ -138,9 +138,9 @@ public class CalendarData:Singleton<CalendarData>
         }
 
         // 9 to 11 Jun count 0 to -2 so the week strip for 8 Jun, a Thursday, has its Friday to Sunday.
-        leftDaysDic.Add(0, 2017 + "_" + 6 + "_" + 9 + "_" + 5);
-        leftDaysDic.Add(-1, 2017 + "_" + 6 + "_" + 10 + "_" + 6);
-        leftDaysDic.Add(-2, 2017 + "_" + 6 + "_" + 11 + "_" + 7);
+        leftDaysDic.Add(0, year + "_" + 6 + "_" + 9 + "_" + 5);
+        leftDaysDic.Add(-1, year + "_" + 6 + "_" + 10 + "_" + 6);
+        leftDaysDic.Add(-2, year + "_" + 6 + "_" + 11 + "_" + 7);
 
 
     }
