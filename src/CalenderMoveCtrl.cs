@@ -35,13 +35,13 @@ public class CalenderMoveCtrl : Singleton<CalenderMoveCtrl>
     {
         anim.Play("Idle");
 
-        Timer_FacEvent delCrvCanvas = () =>
+        Timer_FacEvent changeDataPic = () =>
         {
             Singleton<CalendarData>.Instance.ChangeDataPic(true);
         };
 
         //由于Annimation播放的时候调用该动作，所以先等待动画结束，再进行切图操作
-        Singleton<TimerMgr>.Instance.WaitEndFram(delCrvCanvas);
+        Singleton<TimerMgr>.Instance.WaitEndFram(changeDataPic);
 
 
     }

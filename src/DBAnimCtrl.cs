@@ -27,13 +27,13 @@ public class DBAnimCtrl : Singleton<DBAnimCtrl> {
 		// lasts about one second.
 		uac.animation.Play("in", 1);
         uac.gameObject.SetActive(true);
-        Timer_FacEvent out_Call = () =>
+        Timer_FacEvent loading_Call = () =>
         {
             // Not once EndBuffer has begun "out".
             if (IsInActive)
 			uac.animation.Play("loading", 0);
 		};
-        TimerMgr.Instance.WaitTime(1, out_Call);
+        TimerMgr.Instance.WaitTime(1, loading_Call);
     }
 
     public void EndBuffer() {

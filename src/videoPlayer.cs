@@ -103,22 +103,22 @@ public class videoPlayer : Singleton<videoPlayer> {
                 EndBuffer();
             }
 
-            float duration = mediaPlayer.Control.GetCurrentTimeMs();
+            float currentTime = mediaPlayer.Control.GetCurrentTimeMs();
             float allduration = mediaPlayer.Info.GetDurationMs();
             // The float is cast before dividing, so 125400 ms gives 125 s, shown as "2:05"; the
             // seconds are padded to two digits below.
-            int durationsecond = (int)duration / 1000;
+            int currentSecond = (int)currentTime / 1000;
             int allDurationSecond = (int)allduration / 1000;
 
 
-            if (durationsecond % 60 < 10)
+            if (currentSecond % 60 < 10)
             {
-                c_time.text = (durationsecond / 60) + ":0" + durationsecond % 60;
+                c_time.text = (currentSecond / 60) + ":0" + currentSecond % 60;
             }
             else
             {
 
-                c_time.text = (durationsecond / 60) + ":" + durationsecond % 60;
+                c_time.text = (currentSecond / 60) + ":" + currentSecond % 60;
             }
 
             if (allDurationSecond % 60 < 10)
@@ -133,7 +133,7 @@ public class videoPlayer : Singleton<videoPlayer> {
 
             // This stays within 0..1 because Update only reaches here when the duration is above
             // zero.
-            float time = (duration / allduration);
+            float time = (currentTime / allduration);
 
 
             // The value is recorded so OnVideoSeekSlider can tell a user drag from this per-frame
@@ -143,7 +143,7 @@ public class videoPlayer : Singleton<videoPlayer> {
 
 
             //播放完成事件
-            if (duration >= allduration*0.999f)
+            if (currentTime >= allduration*0.999f)
             {
                 mediaPlayer.Pause();
                 OverPlane.gameObject.SetActive(true);
